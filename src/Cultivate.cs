@@ -37,7 +37,7 @@ public class Cultivate : MonoBehaviour
         _Gold.onClick.AddListener(
             delegate
             {
-                if (PopulaceLevel < MaxPopulaceNumber() * 2)
+                if (GoldLevel < MaxPopulaceNumber() * 2)
                 {
                     // The cost rises 50 per level: 200, 250, 300. Gold per kill becomes 5 × level.
                     if (GM.ChangeMoney(200 + 50 * GoldLevel))
@@ -55,7 +55,7 @@ public class Cultivate : MonoBehaviour
         _Masonry.onClick.AddListener(
             delegate
             {
-               if(PopulaceLevel < MaxPopulaceNumber())
+               if(MasonryLevel < MaxPopulaceNumber())
                 {
                     if (GM.ChangeMoney(500 + 100 * MasonryLevel))
                     {

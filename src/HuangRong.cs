@@ -89,6 +89,7 @@ public class HuangRong : Role
         {
             GameObject bullet = Instantiate(Resources.Load<GameObject>("Skill/落英神剑掌Skill"), transform.position + new Vector3(0, 1, 0), Quaternion.Euler(transform.GetChild(0).eulerAngles));
             bullet.GetComponent<Skill>().Atk = (int)(AllATK(0) * 1.5f);
+            bullet.GetComponent<Skill>().Role = this;
 
         }
     }

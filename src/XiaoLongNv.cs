@@ -168,6 +168,7 @@ public class XiaoLongNv : Role
         LookAtTarget();
         GameObject bullet = Instantiate(Resources.Load<GameObject>("Skill/玉女剑法Skill"), Target.transform.position, Quaternion.identity);
         bullet.GetComponent<Skill>().Atk = AllATK(1) * 3;
+        bullet.GetComponent<Skill>().Role = this;
     }
     #endregion
 

@@ -49,11 +49,15 @@ public abstract class GameTest : IDisposable
     protected static string Tip => Find<Text>("Tips").text;
 
     /// <summary>
-    /// Launches the menu (with the given save record, if any) and starts a battle at the level.
+    /// Launches the menu (anew with the given save record, if any) and starts a battle at the level.
     /// </summary>
     protected void Battle(int level = 1, string save = null)
     {
-        if (save != null) File.WriteAllText(SaveFile, save + "\n");
+        if (save != null)
+        {
+            File.WriteAllText(SaveFile, save + "\n");
+            GameData.Dic.Clear();
+        }
         Player.Start("Menu");
         Play("click Level" + level);
     }
@@ -67,8 +71,9 @@ public abstract class GameTest : IDisposable
         card.rolename = name;
         card.level = 1;
         card.price = 0;
+        var grid = GridBackPack.Instance.Grids.First(g => !g.activeSelf);
         GridBackPack.Instance.ShowCard(card);
-        Play("wait 0.02", "click " + GridBackPack.Instance.Grids.First(g => g.activeSelf).name, $"tap {x} {z}", "click √");
+        Play("wait 0.02", "click " + grid.name, $"tap {x} {z}", "click √");
         return GM.Role.Last().GetComponent<Role>();
     }
 

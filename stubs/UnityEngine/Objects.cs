@@ -20,8 +20,6 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             var clone = Clone((GameObject)(Object)original);
@@ -205,7 +203,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Transform parent => parentTransform;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 

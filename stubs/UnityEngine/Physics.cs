@@ -57,12 +57,6 @@ namespace UnityEngine
         internal override Vector3 Extents => size * 0.5f;
     }
 
-    public class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-        internal override Vector3 Extents => Vector3.one * radius;
-    }
-
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh;
@@ -74,7 +68,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public Transform transform => collider.transform;
     }
 
@@ -101,7 +94,7 @@ namespace UnityEngine
                 if (c.Intersect(ray, out float d) && d < best)
                 {
                     best = d;
-                    hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * d };
+                    hit = new RaycastHit { collider = c };
                 }
             }
             return hit.collider != null;

@@ -98,13 +98,14 @@ public class HeroTests : GameTest
     public void EquipmentFromAChestEquipsAHeroAndReturnsToTheBackpack()
     {
         Battle();
-        var a = Field("阿秀", -6, 0);
-        var b = Field("段誉", -4, 0);
         Play("key E");
         var chest = Engine.objects.Single(g => g.name == "宝箱(Clone)").transform.position;
         Play($"tap {chest.x} {chest.z}");
+        Assert.DoesNotContain("Exception", Log.ToString());
         Assert.Equal("武穆遗书", Find("Grid1").GetComponentInChildren<Text>().text);
         Assert.Equal(1, GridBackPack.Instance.number);
+        var a = Field("阿秀", -6, 0);
+        var b = Field("段誉", -4, 0);
         Play("click Grid1");
         Assert.Equal(AllEquipInfo.allBoxInfo[2].Info, Find<Text>("RoleInfo").text);
         Play("tap -6 0", "wait 1.1");

@@ -28,7 +28,7 @@ namespace UnityEngine
             SceneManager.LoadPending();
             Time.frameCount++;
             Each<MonoBehaviour>(b => { if (!b.awoken) { b.awoken = true; Send(b, "Awake"); } });
-            Each<MonoBehaviour>(b => { if (b.enabled && !b.started) { b.started = true; Send(b, "Start"); } });
+            Each<MonoBehaviour>(Begin);
             Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
             if (Time.timeScale > 0)
             {
@@ -46,7 +46,7 @@ namespace UnityEngine
                 SendAll(mouseTarget, "OnMouseUp");
                 mouseTarget = null;
             }
-            Each<MonoBehaviour>(b => { if (b.enabled) Send(b, "Update"); });
+            Each<MonoBehaviour>(b => { Begin(b); if (b.enabled) Send(b, "Update"); });
             foreach (var co in coroutines.ToArray())
             {
                 if (co.owner == null || !co.owner.gameObject.activeInHierarchy) coroutines.Remove(co);
@@ -56,6 +56,16 @@ namespace UnityEngine
             foreach (var obj in destroyQueue.ToArray()) DestroyNow(obj);
             destroyQueue.Clear();
             Input.SetFrame(false, false, false, Input.mousePosition, 0, 0, KeyCode.None);
+        }
+
+        /// <summary>
+        /// Awake and Start for a behaviour that became active during the frame: Unity never sends
+        /// Update before Start.
+        /// </summary>
+        static void Begin(MonoBehaviour b)
+        {
+            if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
+            if (b.enabled && !b.started) { b.started = true; Send(b, "Start"); }
         }
 
         /// <summary>

@@ -36,9 +36,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes effect at the end of the frame.
+        /// Takes effect at the end of the frame; null does nothing.
         /// </summary>
-        public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
+        public static void Destroy(Object obj)
+        {
+            if (obj != null) Engine.destroyQueue.Add(obj);
+        }
 
         /// <summary>
         /// Copies the tree as Unity's serialisation does: public and [SerializeField] fields of

@@ -36,9 +36,11 @@ public class Box : MonoBehaviour
     /// </summary>
     void OnMouseUp()
     {
-        GB.ShowEquip(boxinfo);
-        // The chest is hidden even when ShowEquip returned early because the backpack was full.
-        gameObject.SetActive(false);
+        // The chest stays when ShowEquip refused it because the backpack was full.
+        if (GB.ShowEquip(boxinfo))
+        {
+            gameObject.SetActive(false);
+        }
     }
 }
 public struct BoxInfo

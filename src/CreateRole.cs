@@ -202,7 +202,8 @@ public class CreateRole : MonoBehaviour
         // Levels 1, 2 and 3 give 200, 500 and 800.
         GM.ChangeMoney(-(200 + 300 * (level-1)));
         isCreate = false;
-        // Any preview on the ground is dropped without being destroyed.
+        // Any preview on the ground goes with the card.
+        Destroy(roleGo);
         roleGo = null;
         DisableLight();
         GP.number--;

@@ -81,25 +81,30 @@ public class DuGuQiuBai : Role
         MasterHealth health = Target.GetComponent<MasterHealth>();
         if (Level >= 5)
         {
-            // At 5 stars each master within AttackDistance rolls 15% on its own. Every success
-            // with both partners deployed casts the sword at the current target for 2x attack, so
-            // one attack can cast several times.
-            for (int i = 0; i < GM.Masters.Count; i++)
+            // At 5 stars every master within AttackDistance takes half the attack as true damage.
+            // The loop runs backwards, since a kill takes the master out of the list.
+            for (int i = GM.Masters.Count - 1; i >= 0; i--)
             {
-                if (Vector3.Distance(transform.position, GM.Masters[i].transform.position) <= AttackDistance && UnityEngine.Random.Range(0, 100) < 15)
+                if (Vector3.Distance(transform.position, GM.Masters[i].transform.position) <= AttackDistance)
                 {
-                    if (Target != null)
-                    {
-                        string[] names = new string[] { "令狐冲", "杨过" };
-                        if (GM.SelectFetter(names))
-                        {
-                            LookAtTarget();
-                            GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.ToString().Replace("(Clone)", "") + "Skill"), Target.transform.position, Quaternion.identity);
-                            skill.GetComponent<Skill>().Atk = AllATK(0) * 2;
-                            skill.GetComponent<Skill>().IsReal = isReal;
-                            skill.GetComponent<Skill>().Role = this;
-                        }
-                    }
+                    GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, (int)(AllATK(0) * 0.5f), true);
+                }
+            }
+        }
+        // With both partners deployed each attack rolls 15% to cast the sword at the current
+        // target for 2x attack.
+        if (UnityEngine.Random.Range(0, 100) < 15)
+        {
+            if (Target != null)
+            {
+                string[] names = new string[] { "令狐冲", "杨过" };
+                if (GM.SelectFetter(names))
+                {
+                    LookAtTarget();
+                    GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.ToString().Replace("(Clone)", "") + "Skill"), Target.transform.position, Quaternion.identity);
+                    skill.GetComponent<Skill>().Atk = AllATK(0) * 2;
+                    skill.GetComponent<Skill>().IsReal = isReal;
+                    skill.GetComponent<Skill>().Role = this;
                 }
             }
         }

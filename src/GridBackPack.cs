@@ -55,12 +55,12 @@ public class GridBackPack : MonoBehaviour
         }
     }
 
-    public void ShowEquip(BoxInfo box)
+    public bool ShowEquip(BoxInfo box)
     {
         if (number >= 6)
         {
             GM.ShowTipsInfo("背包已满！");
-            return;
+            return false;
         }
         for (int i = 0; i < Grids.Length; i++)
         {
@@ -79,5 +79,6 @@ public class GridBackPack : MonoBehaviour
                 break;
             }
         }
+        return true;
     }
 }

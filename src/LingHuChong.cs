@@ -84,10 +84,9 @@ public class LingHuChong : Role
             if (Level == 1)
             {
             }
-            // Uses ">=", so true damage is turned on at star 3 and stays on at star 5.
+            // True damage comes from the partner bond alone, set in ATKOfSkill.
             if (Level >= 3)
             {
-                isReal = true;
             }
             if (Level == 5)
             {
@@ -99,11 +98,8 @@ public class LingHuChong : Role
     {
         base.ATKOfSkill();
         MasterHealth master = Target.GetComponent<MasterHealth>();
-        // Once set here, isReal is never reset in this class even if the partners leave.
-        if(GM.SelectFetter(names))
-        {
-            isReal = true;
-        }
+        // True damage holds while both partners are on the field.
+        isReal = GM.SelectFetter(names);
         // Takes the old total out, adds 2 on a 25% roll, then puts the total back, so ExtraATK
         // tracks skillATK; it can reach 400 but not go beyond it, since adding stops once skillATK
         // reaches 400.
@@ -122,10 +118,10 @@ public class LingHuChong : Role
             {
                 case 0:
                     // Every enemy within 1 unit of the target is hit; the target itself takes 2x
-                    // attack and the others take 3x.
-                    for (int i = 0; i < GM.Masters.Count; i++)
+                    // attack and the others take 3x. Backwards, since a kill leaves the list.
+                    for (int i = GM.Masters.Count - 1; i >= 0; i--)
                     {
-                        if (Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1 && GM.Masters[i] != null)
+                        if (GM.Masters[i] != null && Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1)
                         {
                             if (GM.Masters[i] == Target)
                             {
@@ -141,7 +137,7 @@ public class LingHuChong : Role
                 case 1:
                     for (int i = 0; i < GM.Masters.Count; i++)
                     {
-                        if (Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1 && GM.Masters[i] != null)
+                        if (GM.Masters[i] != null && Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1)
                         {
                             // Slow of 0.7 for 2 seconds on enemies within 1 unit of the target.
                             GM.Masters[i].GetComponent<MasterMove>().SetSpeedCut(0.7f,2f);
@@ -151,7 +147,7 @@ public class LingHuChong : Role
                 case 2:
                     for (int i = 0; i < GM.Masters.Count; i++)
                     {
-                        if (Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1 && GM.Masters[i] != null)
+                        if (GM.Masters[i] != null && Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1)
                         {
                             GM.Masters[i].GetComponent<MasterMove>().SetStopTime(1);
                         }
@@ -160,7 +156,7 @@ public class LingHuChong : Role
                 case 3:
                     for (int i = 0; i < GM.Masters.Count; i++)
                     {
-                        if (Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1 && GM.Masters[i] != null)
+                        if (GM.Masters[i] != null && Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1)
                         {
                             // Armor effect of 50 for 5 seconds on enemies within 1 unit of the
                             // target.
@@ -187,7 +183,7 @@ public class LingHuChong : Role
                 {
                     timer1 = 0;
                     LookAtTarget();
-                    GameObject bullet = Instantiate(Resources.Load<GameObject>("Skill/华山剑法Skill"), Target.transform.position, Quaternion.Euler(transform.GetChild(0).forward));
+                    GameObject bullet = Instantiate(Resources.Load<GameObject>("Skill/华山剑法Skill"), Target.transform.position, Quaternion.Euler(transform.GetChild(0).eulerAngles));
                     bullet.GetComponent<Skill>().Atk = AllATK(1) * 2;
                     bullet.GetComponent<Skill>().IsReal = isReal;
                     bullet.GetComponent<Skill>().Role = this;

@@ -36,6 +36,11 @@ public class MasterHealth : MonoBehaviour
     /// </summary>
     public void SetHP(Role role,int ATK,bool isReal=false, Action KillAction=null)
     {
+        // An enemy killed earlier this frame waits for its Destroy; later hits do nothing.
+        if (CurrentHP <= 0)
+        {
+            return;
+        }
         int temp = 0;
         if (isReal)
         {
@@ -147,11 +152,15 @@ public class MasterHealth : MonoBehaviour
     float armortimer;
     float ArmorTime;
     /// <summary>
-    /// Lowers AddArmor by Armor for time seconds. A new call before the timer ends overwrites
-    /// tempArmor, so only the latest amount is restored.
+    /// Lowers AddArmor by Armor for time seconds. A new call before the timer ends gives the running
+    /// reduction back first, so only the latest one applies.
     /// </summary>
     public void SetArmor(int Armor,float time)
     {
+        if (armortimer <= ArmorTime)
+        {
+            AddArmor += tempArmor;
+        }
         tempArmor = Armor;
         AddArmor -= tempArmor;
         ArmorTime = time;

@@ -82,9 +82,9 @@ public class MasterMove : MonoBehaviour
 
         if (posIndex < _Pos.Length)
         {
-            // A waypoint counts as reached within 0.025 units. The per-step movement must stay
-            // below about twice that, or the enemy can step past the point and never arrive.
-            if (Vector3.Distance(transform.position, _Pos[posIndex].position) >= 0.025f)
+            // A waypoint counts as reached within 0.025 units, or within one step when a step is
+            // longer, so a fast enemy can't step past the point.
+            if (Vector3.Distance(transform.position, _Pos[posIndex].position) >= Mathf.Max(0.025f, speed * CurrentSpeed * AddSpeed))
             {
                 // Animation speed follows the effective movement speed, so a stopped or slowed
                 // enemy animates accordingly.
@@ -103,10 +103,11 @@ public class MasterMove : MonoBehaviour
         else
         {
             // Past the last waypoint the enemy leaks. It costs Number lives, leaves the Masters
-            // list and is destroyed.
+            // list and is destroyed; disabled, it takes no more steps before the Destroy.
             GameManger.Instance.ChangeGameHP(Number);
             GameManger.Instance.Masters.Remove(gameObject);
             Destroy(gameObject);
+            enabled = false;
         }
 
         // Both timers add Time.deltaTime inside FixedUpdate, which Unity reports as the fixed

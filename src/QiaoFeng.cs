@@ -118,12 +118,13 @@ public class QiaoFeng : Role
         //擒龙功：攻击15%概率对前方范围敌人造成攻击力X2的伤害并控制1秒。
         if (Level >= 5 && UnityEngine.Random.Range(0, 100) < 15)
         {
-            for (int i = 0; i < GM.Masters.Count; i++)
+            // Backwards, since a kill takes the enemy out of the list.
+            for (int i = GM.Masters.Count - 1; i >= 0; i--)
             {
                 // Every enemy within the radius is stunned for 1 s. The target takes 1x and the
                 // others take 2x.
-                if (Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= distance5 &&
-                    GM.Masters[i] != null)
+                if (GM.Masters[i] != null &&
+                    Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= distance5)
                 {
                     GM.Masters[i].GetComponent<MasterMove>().SetStopTime(1);
                     if (GM.Masters[i] == Target)

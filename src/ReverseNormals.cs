@@ -56,6 +56,10 @@ public class ReverseNormals : MonoBehaviour
         }
 
         // 设置MeshCollider的网格
-        gameObject.GetComponent<MeshCollider>().sharedMesh = filter.mesh;
+        MeshCollider meshCollider = gameObject.GetComponent<MeshCollider>();
+        if (filter != null && meshCollider != null)
+        {
+            meshCollider.sharedMesh = filter.mesh;
+        }
     }
 }

@@ -206,9 +206,8 @@ public abstract class Role : MonoBehaviour
         Level = TempLevel;
         if (Level > 5)
         {
-            // Wraps the displayed stars: TempLevel 6 shows 1 and TempLevel 7 shows 2. A multiple
-            // of 5 above 5, such as 10, gives 0 and hides every star.
-            Level %= 5;
+            // Wraps the displayed stars: TempLevel 6 shows 1, 7 shows 2 and 10 shows 5.
+            Level = (Level - 1) % 5 + 1;
         }
 
         // ATK keeps growing with the uncapped TempLevel, e.g. TempLevel 6 with startATK 100 gives

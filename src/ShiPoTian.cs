@@ -103,12 +103,12 @@ public class ShiPoTian : Role
         if (Level >= 5)
         {
             // There is a 15% chance per attack to hit every master within 2 units of the target,
-            // except the target itself, for 1x attack.
+            // except the target itself, for 1x attack. Backwards, since a kill leaves the list.
             if (UnityEngine.Random.Range(0, 100) < 15)
             {
-                for (int i = 0; i < GM.Masters.Count; i++)
+                for (int i = GM.Masters.Count - 1; i >= 0; i--)
                 {
-                    if (Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 2f && GM.Masters[i] != null && GM.Masters[i] != Target)
+                    if (GM.Masters[i] != null && Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 2f && GM.Masters[i] != Target)
                     {
                         health = GM.Masters[i].GetComponent<MasterHealth>();
                         health.SetHP(this, (int)(AllATK(0) * 1), false);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -39,5 +40,18 @@ public class Skill : MonoBehaviour
     {
         get { return role; }
         set { role = value; }
+    }
+
+    private Dictionary<Collider, float> rest = new Dictionary<Collider, float>();
+    /// <summary>
+    /// This frame's share of atk per second on the enemy. The part below one point is kept for that
+    /// enemy and added to its next share, so a low attack still adds up.
+    /// </summary>
+    protected int DamageThisFrame(Collider enemy, float atk)
+    {
+        rest.TryGetValue(enemy, out float damage);
+        damage += atk * Time.deltaTime;
+        rest[enemy] = damage - (int)damage;
+        return (int)damage;
     }
 }

@@ -14,6 +14,7 @@ public class XiaoLongNv : Role
     float timer5;
     int LastLevel;
     bool ison = true;
+    bool isFetter;
     #endregion
 
     #region 基础方法
@@ -104,13 +105,13 @@ public class XiaoLongNv : Role
         if (Level >= 1)
         {
             timer1 += Time.deltaTime;
-            // ison makes the burst removal run only once per cycle; the partner check must match
-            // the one used when adding, or AddATK drifts if the partner leaves mid-cycle.
+            // ison makes the burst removal run only once per cycle; isFetter, kept when adding,
+            // takes off only the attack that was added.
             if (timer1 >= 5 && timer1<10 && ison)
             {
                 AddATKspeed -= 0.5f;
                 AttackInterval = 1 / (1 + AddATKspeed);
-                if (GM.SelectFetter("杨过"))
+                if (isFetter)
                 {
                     AddATK -= 0.5f;
                 }
@@ -126,7 +127,8 @@ public class XiaoLongNv : Role
                     ison = true;
                     AddATKspeed += 0.5f;
                     AttackInterval = 1 / (1 + AddATKspeed);
-                    if (GM.SelectFetter("杨过"))
+                    isFetter = GM.SelectFetter("杨过");
+                    if (isFetter)
                     {
                         AddATK += 0.5f;
                     }

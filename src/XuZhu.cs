@@ -101,7 +101,7 @@ public class XuZhu : Role
         if (Level >= 3)
         {
             // Slows the target for 5 seconds and adds a bonus hit of 15% attack.
-            Target.GetComponent<MasterMove>().SetSpeedCut(0.6f, 5f);
+            Target.GetComponent<MasterMove>().SetSpeedCut(0.7f, 5f);
             health.SetHP(this, (int)(AllATK(0) * 0.15f), false);
         }
 

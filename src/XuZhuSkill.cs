@@ -20,9 +20,8 @@ public class XuZhuSkill : Skill
     {
         if (other.gameObject.layer == LayerMask.NameToLayer("Master"))
         {
-            // Damage is Atk per second, truncated each frame. For example, Atk 100 over a 0.02s
-            // frame gives 2, and Atk 40 gives 0.
-            other.gameObject.GetComponent<MasterHealth>().SetHP(Role, (int)(Atk*Time.deltaTime));
+            // Damage is Atk per second, a share each frame.
+            other.gameObject.GetComponent<MasterHealth>().SetHP(Role, DamageThisFrame(other, Atk));
         }
     }
 

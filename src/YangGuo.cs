@@ -12,6 +12,7 @@ public class YangGuo : Role
     
     private int LastLevel;
     bool ison = true;
+    bool isFetter;
     protected override void Start()
     {
         base.Start();
@@ -78,11 +79,8 @@ public class YangGuo : Role
         base.ATKOfSkill();
         MasterHealth health = Target.GetComponent<MasterHealth>();
         string[] names = new string[] {"令狐冲","独孤求败" };
-        // isReal is set once both partners are deployed, and it is never cleared here.
-        if (GM.SelectFetter(names))
-        {
-            isReal = true;
-        }
+        // isReal holds while both partners are deployed.
+        isReal = GM.SelectFetter(names);
         // The extra half-attack hit applies only in the first 5 seconds of each 10-second cycle,
         // while timer1 is 5 or less.
         if (Level >= 1 &&timer1<=5f)
@@ -107,10 +105,10 @@ public class YangGuo : Role
 
                 AddATKspeed -= 0.5f;
                 AttackInterval = 1 / (1 + AddATKspeed);
-                if (GM.SelectFetter("小龙女"))
+                if (isFetter)
                 {
-                    // This must mirror the partner-gated +0.5 attack added at the cycle start, so
-                    // the removal and the addition stay paired.
+                    // Mirrors the partner-gated +0.5 attack added at the cycle start, so the
+                    // removal and the addition stay paired.
                     AddATK -= 0.5f;
                 }
                 ison = false;
@@ -123,7 +121,8 @@ public class YangGuo : Role
                 ison = true;
                 AddATKspeed += 0.5f;
                 AttackInterval = 1 / (1 + AddATKspeed);
-                if (GM.SelectFetter("小龙女"))
+                isFetter = GM.SelectFetter("小龙女");
+                if (isFetter)
                 {
                     AddATK += 0.5f;
                 }
@@ -156,7 +155,7 @@ public class YangGuo : Role
                 LookAtTarget();
                 // The prefab path is built from the object name without "(Clone)". An instance
                 // named "YangGuo(Clone)" loads "Skill/YangGuoSkill".
-                GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.ToString().Replace("(Clone)", "") + "Skill"), Target.transform.position, Quaternion.Euler(transform.GetChild(0).forward));
+                GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.ToString().Replace("(Clone)", "") + "Skill"), Target.transform.position, Quaternion.Euler(transform.GetChild(0).eulerAngles));
                 skill.GetComponent<Skill>().Atk = AllATK(1) * 3;
                 skill.GetComponent<Skill>().Role = this;
             }

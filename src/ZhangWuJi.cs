@@ -149,10 +149,11 @@ public class ZhangWuJi : Role
                     Target.transform.position, Quaternion.identity);
                 // Hits every enemy within 1 unit of the target and pushes each 1 unit back along
                 // the target's forward. The target itself takes 3x and the others take 4x.
-                for (int i = 0; i < GM.Masters.Count; i++)
+                // Backwards, since a kill takes the enemy out of the list.
+                for (int i = GM.Masters.Count - 1; i >= 0; i--)
                 {
-                    if (Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1 &&
-                        GM.Masters[i] != null)
+                    if (GM.Masters[i] != null &&
+                        Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 1)
                     {
                         GM.Masters[i].transform.position -= Target.transform.forward.normalized * 1;
                         if (GM.Masters[i] == Target)

@@ -25,7 +25,7 @@ public class ZhenWuQiJieZhenSkill : Skill
             // its position at height 1.5.
             number++;
             Vector3 pos = other.transform.position;
-            for (int i = 0; i < number; i++)
+            for (int i = 0; i < number && i < 7; i++)
             {
                 transform.GetChild(i).gameObject.SetActive(true);
             }
@@ -53,7 +53,7 @@ public class ZhenWuQiJieZhenSkill : Skill
         {
             // 10% more per ally, capped at 7 allies. For example, Atk 100 with 3 allies gives 130
             // per second, and 7 allies give 170.
-            other.gameObject.GetComponent<MasterHealth>().SetHP(Role, (int)(Atk * (1 + number * 0.1f) * Time.deltaTime));
+            other.gameObject.GetComponent<MasterHealth>().SetHP(Role, DamageThisFrame(other, Atk * (1 + number * 0.1f)));
         }
     }
 

@@ -4,8 +4,10 @@ using UnityEngine;
 public class ZhiDianSkill : Skill
 {
     /// <summary>
-    /// Holds the last role that entered, and expiry undoes the buff on this role only.
+    /// Each role that took the buff, with whether it took the speed bonus too; expiry undoes the
+    /// buff on each of them.
     /// </summary>
+    private Dictionary<Role, bool> targets = new Dictionary<Role, bool>();
     private Role target;
     private GameManger GM;
     private bool isFetter;
@@ -33,6 +35,7 @@ public class ZhiDianSkill : Skill
                     print("jiban");
                     target.AddATKspeed += 0.5f;
                 }
+                targets[target] = isFetter;
             }
         }
     }
@@ -43,17 +46,22 @@ public class ZhiDianSkill : Skill
         // The buff lasts 15 seconds.
         if (timer>=15)
         {
-            if (target!=null)
+            foreach (var pair in targets)
             {
-                // The state is checked again so the attack and speed are removed only if this tag
-                // is still present.
-                if (target.IsHaveState("指点"))
+                target = pair.Key;
+                isFetter = pair.Value;
+                if (target!=null)
                 {
-                    target.States.Remove("指点");
-                    target.AddATK -= 0.5f;
-                    if (isFetter)
+                    // The state is checked again so the attack and speed are removed only if this
+                    // tag is still present.
+                    if (target.IsHaveState("指点"))
                     {
-                        target.AddATKspeed -= 0.5f;
+                        target.States.Remove("指点");
+                        target.AddATK -= 0.5f;
+                        if (isFetter)
+                        {
+                            target.AddATKspeed -= 0.5f;
+                        }
                     }
                 }
             }

@@ -95,7 +95,7 @@ public class ZhouZhiRuo : Role
             {
                 timer3 = 0;
                 LookAtTarget();
-                GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/峨眉剑法Skill"), Target.transform.position, Quaternion.Euler(transform.GetChild(0).forward));
+                GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/峨眉剑法Skill"), Target.transform.position, Quaternion.Euler(transform.GetChild(0).eulerAngles));
                 skill.GetComponent<Skill>().Atk = AllATK(1) * 2;
                 skill.GetComponent<Skill>().Role = this;
             }

@@ -110,8 +110,17 @@ public class BattleTests : GameTest
         Assert.Equal((1, 1, 0), (actions, kills, enemy.CurrentHP));
         Assert.InRange(GM.Money - money, 15, 25);
         Assert.Empty(GM.Masters);
-        enemy.SetHP(role, 0, true, () => kills++);
-        Assert.Equal((1, 2), (actions, kills));
+        money = GM.Money;
+        enemy.SetHP(role, 400, true, () => kills++);
+        Assert.Equal((1, 1, money), (actions, kills, GM.Money));
+
+        var armoured = Enemy(6, 4, 1000, 20);
+        armoured.SetArmor(50, 5);
+        Play("wait 1");
+        armoured.SetArmor(50, 5);
+        Assert.Equal(-50, armoured.AddArmor);
+        Play("wait 5.1");
+        Assert.Equal(0, armoured.AddArmor);
     }
 
     [Fact]

@@ -93,7 +93,7 @@ public class CardTests : GameTest
     public void PlacingAHeroTakesPopulationAdvancesTheHelpAndSavesFirstGame()
     {
         Battle();
-        Play("click 普通", "click Card1", "click Card1", "click Grid1", "tap -6 0");
+        Play("click 普通", "click Card1", "click Card1", "click Grid1", "tap -6 0", "click Grid1");
         var hero = Engine.objects.Single(g => g.tag == "role");
         Assert.Equal(new Vector3(-6, 0, 0), hero.transform.position);
         Assert.False(hero.transform.GetChild(0).gameObject.activeSelf);
@@ -167,18 +167,20 @@ public class CardTests : GameTest
         Assert.Equal(1050, lao.ATK);
         Assert.Equal(new[] { true, false, false, false, false }, lao.LevelImage.Select(s => s.activeSelf));
         for (int i = 0; i < 4; i++) lao.SetLevelGoOn();
-        Assert.Equal(0, lao.Level);
-        Assert.All(lao.LevelImage, s => Assert.False(s.activeSelf));
+        Assert.Equal(5, lao.Level);
+        Assert.All(lao.LevelImage, s => Assert.True(s.activeSelf));
     }
 
     [Fact]
     public void SellingABackpackCardPaysByItsLevel()
     {
         Battle();
-        Play("click 史诗", "click Card1", "click Card1", "click Grid1");
+        Play("click 史诗", "click Card1", "click Card1", "click Grid1", "tap -6 0", "click Grid1");
         int money = GM.Money;
         Assert.True(Find("Sell").activeSelf);
+        Assert.Contains(Engine.objects, g => g.tag == "role");
         Play("click Sell");
+        Assert.DoesNotContain(Engine.objects, g => g.tag == "role");
         Assert.Equal(money + 200 + 300 * (Card(0).level - 1), GM.Money);
         Assert.False(Find("Grid1").activeSelf);
         Assert.False(Find("Sell").activeSelf);

@@ -46,6 +46,67 @@ public class HeroTests : GameTest
     }
 
     [Fact]
+    public void FiveStarAreaHitsReachEveryEnemyInRangeEvenWhenOneDies()
+    {
+        Battle();
+        var du = Field("独孤求败", -6, 0);
+        for (int i = 0; i < 4; i++) du.SetLevel();
+        Enemy(-5.5f, 0, 10000000, 50);
+        var other = Enemy(-6, 2.5f, 10000000, 50);
+        Play("wait 1.5");
+        Assert.True(other.CurrentHP < 10000000);
+        Assert.Equal(0, (10000000 - other.CurrentHP) % 450);
+
+        var qiao = Field("乔峰", 2, 0);
+        for (int i = 0; i < 4; i++) qiao.SetLevel();
+        var target = Enemy(4, 4, 10000000);
+        var weak = Enumerable.Range(0, 4).Select(i => Enemy(4 + 0.2f * i, 4.2f, 1)).ToArray();
+        Play("wait 0.02");
+        typeof(Role).GetField("Target", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(qiao, target.gameObject);
+        var skill = typeof(QiaoFeng).GetMethod("ATKOfSkill", BindingFlags.Instance | BindingFlags.NonPublic);
+        while (weak.All(w => w.CurrentHP > 0)) skill.Invoke(qiao, null);
+        Assert.All(weak, w => Assert.Equal(0, w.CurrentHP));
+    }
+
+    [Fact]
+    public void BondsNeedTheirPartnersAndABurstTakesOffOnlyWhatItAdded()
+    {
+        Battle();
+        var ling = Field("令狐冲", -6, 0);
+        ling.SetLevel();
+        ling.SetLevel();
+        Play("wait 0.02");
+        Assert.Contains("华山剑法：</color>使用华山剑法每5秒对指定范围造成攻击X2的伤害", Find<Text>("RoleInfo").text);
+
+        foreach (var (first, partner) in new[] { ("小龙女", "杨过"), ("杨过", "小龙女") })
+        {
+            Battle();
+            var hero = Field(first, -6, 0);
+            Enemy(-5, 0, 10000000);
+            Play("wait 1");
+            Field(partner, -4, 0);
+            Play("wait 5");
+            Assert.Equal(0f, hero.AddATK, 3);
+        }
+    }
+
+    [Fact]
+    public void ThePointerAndTheFormationTakeEveryHeroThatEnters()
+    {
+        Battle();
+        GM.MaxPopulace = 100;
+        var heroes = Enumerable.Range(0, 8).Select(i => Field("阿秀", -6 + 2 * (i % 6), i < 6 ? 0 : 4)).ToArray();
+        for (int i = 0; i < 8; i++) heroes[i].transform.position = new Vector3(-2 + i % 4, 0, i < 4 ? -1 : 1);
+        Object.Instantiate(Resources.Load<GameObject>("Skill/真武七截阵Skill"), new Vector3(-0.5f, 0, 0), Quaternion.identity);
+        Object.Instantiate(Resources.Load<GameObject>("Skill/指点Skill"), new Vector3(-1.5f, 0, -1), Quaternion.identity);
+        Play("wait 0.1");
+        Assert.DoesNotContain("Exception", Log.ToString());
+        Assert.Equal(2, heroes.Count(h => h.IsHaveState("指点")));
+        Play("wait 15");
+        Assert.All(heroes, h => Assert.Equal((0f, false), (h.AddATK, h.IsHaveState("指点"))));
+    }
+
+    [Fact]
     public void AttackSumsItsBonusesWithTheRateOfEachIndex()
     {
         Battle();
@@ -87,10 +148,10 @@ public class HeroTests : GameTest
         var role = Field("阿秀", -6, 4);
         var enemy = Enemy(4, -4, 1000);
         var palm = Object.Instantiate(Resources.Load<GameObject>("Skill/天山六阳掌Skill"), new Vector3(4, 0, -4), Quaternion.identity).GetComponent<Skill>();
-        palm.Atk = 100;
+        palm.Atk = 130;
         palm.Role = role;
         Play("wait 4.1");
-        Assert.InRange(1000 - enemy.CurrentHP, 390, 400);
+        Assert.InRange(1000 - enemy.CurrentHP, 510, 520);
         Assert.True(palm == null);
     }
 
@@ -100,6 +161,10 @@ public class HeroTests : GameTest
         Battle();
         Play("key E");
         var chest = Engine.objects.Single(g => g.name == "宝箱(Clone)").transform.position;
+        GridBackPack.Instance.number = 6;
+        Play($"tap {chest.x} {chest.z}");
+        Assert.Equal("背包已满！", Tip);
+        GridBackPack.Instance.number = 0;
         Play($"tap {chest.x} {chest.z}");
         Assert.DoesNotContain("Exception", Log.ToString());
         Assert.Equal("武穆遗书", Find("Grid1").GetComponentInChildren<Text>().text);

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's value types (Unity itself can't be had here): vectors, rotations,
-// colours and Random, with the members that the game's scripts, DOTween's stand-in and the player use.
+// colours, Mathf and Random, with the members that the game's scripts, DOTween's stand-in and the
+// player use.
 using System;
 
 namespace UnityEngine
@@ -131,6 +132,11 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+    }
+
+    public static class Mathf
+    {
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Random

@@ -47,9 +47,7 @@ public class DPSRanking : MonoBehaviour
 
     void ShowRoleInfo()
     {
-        // This array is immediately replaced by ToArray.
-        GameObject[] gos = new GameObject[GM.Role.Count];
-        gos = GM.Role.ToArray();
+        GameObject[] gos = GM.Role.ToArray();
 
         // Selection-style swap sort, descending by DPS, at O(n²). With a few heroes this is cheap.
         for (int i = 0; i < GM.Role.Count; i++)
@@ -78,7 +76,7 @@ public class DPSRanking : MonoBehaviour
                 // previous fill.
                 if (gos[0].GetComponent<Role>().DPS != 0)
                 {
-                    DPSGo.GetComponentInChildren<Image>().fillAmount = gos[i].GetComponent<Role>().DPS * 1.0f / gos[0].GetComponent<Role>().DPS * 1.0f;
+                    DPSGo.GetComponentInChildren<Image>().fillAmount = gos[i].GetComponent<Role>().DPS * 1.0f / gos[0].GetComponent<Role>().DPS;
                 }
             }
             else
@@ -87,7 +85,7 @@ public class DPSRanking : MonoBehaviour
                 _Content.GetChild(i).GetComponentsInChildren<Text>()[1].text = gos[i].GetComponent<Role>().DPS.ToString();
                 if (gos[0].GetComponent<Role>().DPS != 0)
                 {
-                    _Content.GetChild(i).GetComponentInChildren<Image>().fillAmount = gos[i].GetComponent<Role>().DPS * 1.0f / gos[0].GetComponent<Role>().DPS * 1.0f;
+                    _Content.GetChild(i).GetComponentInChildren<Image>().fillAmount = gos[i].GetComponent<Role>().DPS * 1.0f / gos[0].GetComponent<Role>().DPS;
                 }
             }
         } 

@@ -78,7 +78,6 @@ public class DuGuQiuBai : Role
     protected override void ATKOfSkill()
     {
         base.ATKOfSkill();
-        MasterHealth health = Target.GetComponent<MasterHealth>();
         if (Level >= 5)
         {
             // At 5 stars every master within AttackDistance takes half the attack as true damage.
@@ -101,7 +100,7 @@ public class DuGuQiuBai : Role
                 if (GM.SelectFetter(names))
                 {
                     LookAtTarget();
-                    GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.ToString().Replace("(Clone)", "") + "Skill"), Target.transform.position, Quaternion.identity);
+                    GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.Replace("(Clone)", "") + "Skill"), Target.transform.position, Quaternion.identity);
                     skill.GetComponent<Skill>().Atk = AllATK(0) * 2;
                     skill.GetComponent<Skill>().IsReal = isReal;
                     skill.GetComponent<Skill>().Role = this;
@@ -121,7 +120,7 @@ public class DuGuQiuBai : Role
             {
                 timer1 = 0;
                 LookAtTarget();
-                GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.ToString().Replace("(Clone)","") + "Skill"), Target.transform.position, Quaternion.identity);
+                GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.Replace("(Clone)","") + "Skill"), Target.transform.position, Quaternion.identity);
                 skill.GetComponent<Skill>().Atk = AllATK(1)*2;
                 skill.GetComponent<Skill>().IsReal = isReal;
                 skill.GetComponent<Skill>().Role = this;

@@ -67,9 +67,8 @@ public static class GameData
     /// </summary>
     public static void  GetGameData()
     {
-        StreamReader file = null;
         //声明存档位置，打开档案读取
-        file = File.OpenText(Application.persistentDataPath + "\\WuXiaData.txt");
+        StreamReader file = File.OpenText(Application.persistentDataPath + "\\WuXiaData.txt");
         string s = null;
         string readStr = null;
         do

@@ -93,7 +93,7 @@ public class GuoJing : Role
         // Range(0, 4) yields 0 to 3, so "< 2" is a 50% chance of a second hit at full attack.
         if (Level >= 5 && Random.Range(0, 4) < 2)
         {
-            master.SetHP(this, (int)(AllATK(0) * 1));
+            master.SetHP(this, AllATK(0));
         }
     }
     protected override void AutoOfSkill()
@@ -158,7 +158,7 @@ public class GuoJing : Role
             yield return new WaitForSeconds(0.25f);
         }
         // 50% chance at star 5 to cast the whole barrage a second time.
-        if(Level >= 5& ison && Random.Range(0, 4) < 2)
+        if(Level >= 5 && ison && Random.Range(0, 4) < 2)
         {
             StartCoroutine(XiangLongShiBaZhang(false));
         }

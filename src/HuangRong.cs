@@ -83,7 +83,6 @@ public class HuangRong : Role
     protected override void ATKOfSkill()
     {
         base.ATKOfSkill();
-        MasterHealth master = Target.GetComponent<MasterHealth>();
         // Range(0, 5) < 1 gives a 20% chance per attack.
         if (Level >= 1 && Random.Range(0, 5) < 1)
         {

@@ -97,7 +97,6 @@ public class LingHuChong : Role
     protected override void ATKOfSkill()
     {
         base.ATKOfSkill();
-        MasterHealth master = Target.GetComponent<MasterHealth>();
         // True damage holds while both partners are on the field.
         isReal = GM.SelectFetter(names);
         // Takes the old total out, adds 2 on a 25% roll, then puts the total back, so ExtraATK
@@ -125,11 +124,11 @@ public class LingHuChong : Role
                         {
                             if (GM.Masters[i] == Target)
                             {
-                                GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, (int)(AllATK(0) * 2), isReal);
+                                GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, AllATK(0) * 2, isReal);
                             }
                             else
                             {
-                                GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, (int)(AllATK(0) * 3), isReal);
+                                GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, AllATK(0) * 3, isReal);
                             }
                         }
                     }

@@ -91,7 +91,7 @@ public class MasterHealth : MonoBehaviour
         }
         // Slider shows the HP fraction in 0..1. It turns red at half or below and is never turned
         // back.
-        _sliderHP.value = CurrentHP * 1.0f / MaxHP * 1.0f;
+        _sliderHP.value = CurrentHP * 1.0f / MaxHP;
         if (_sliderHP.value <= 0.5f)
         {
             _sliderHP.fillRect.transform.GetComponent<Image>().color =Color.red;
@@ -106,15 +106,15 @@ public class MasterHealth : MonoBehaviour
     {
         if (AddArmor > 0)
         {
-            info.text = "姓名：" + transform.name.ToString().Replace("(Clone)","") + "\n血量：" + CurrentHP.ToString() + "/" + MaxHP.ToString()+"\n护甲："+armor.ToString()+"<color=red>"+AddArmor.ToString()+"</color>";
+            info.text = "姓名：" + transform.name.Replace("(Clone)","") + "\n血量：" + CurrentHP.ToString() + "/" + MaxHP.ToString()+"\n护甲："+armor.ToString()+"<color=red>"+AddArmor.ToString()+"</color>";
         }
         else if (AddArmor == 0)
         {
-            info.text = "姓名：" + transform.name.ToString().Replace("(Clone)", "") + "\n血量：" + CurrentHP.ToString() + "/" + MaxHP.ToString() + "\n护甲：" + armor.ToString();
+            info.text = "姓名：" + transform.name.Replace("(Clone)", "") + "\n血量：" + CurrentHP.ToString() + "/" + MaxHP.ToString() + "\n护甲：" + armor.ToString();
         }
         else if (AddArmor < 0)
         {
-            info.text = "姓名：" + transform.name.ToString().Replace("(Clone)", "") + "\n血量：" + CurrentHP.ToString() + "/" + MaxHP.ToString() + "\n护甲：" + armor.ToString() + "<color=red>" + AddArmor.ToString() + "</color>";
+            info.text = "姓名：" + transform.name.Replace("(Clone)", "") + "\n血量：" + CurrentHP.ToString() + "/" + MaxHP.ToString() + "\n护甲：" + armor.ToString() + "<color=red>" + AddArmor.ToString() + "</color>";
         }
         var rect = info.GetComponent<RectTransform>();
         rect.sizeDelta = new Vector2(rect.sizeDelta.x, 200);

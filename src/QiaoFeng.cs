@@ -104,9 +104,6 @@ public class QiaoFeng : Role
     {
         base.ATKOfSkill();
 
-        var ms = Target.GetComponent<MasterHealth>();
-
-
         string[] fetter = {"虚竹", "段誉"};
 
         if (GM.SelectFetter(fetter))
@@ -129,11 +126,11 @@ public class QiaoFeng : Role
                     GM.Masters[i].GetComponent<MasterMove>().SetStopTime(1);
                     if (GM.Masters[i] == Target)
                     {
-                        GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, (int)(AllATK(0) * 1));
+                        GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, AllATK(0));
                     }
                     else
                     {
-                        GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, (int)(AllATK(0) * 2));
+                        GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, AllATK(0) * 2);
                     }
                 }
             }

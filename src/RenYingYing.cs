@@ -146,7 +146,7 @@ public class RenYingYing : Role
             // Range(0, 4) < 2 is 2 chances in 4, which is 50%.
             if (Random.Range(0, 4) < 2)
             {
-                ms.SetHP(this, (int)(AllATK(0) * 1f));
+                ms.SetHP(this, AllATK(0));
             }
         }
     }

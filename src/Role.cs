@@ -242,7 +242,7 @@ public abstract class Role : MonoBehaviour
     {
         AttackInterval = 1 / (1 + AddATKspeed);
         // Drops Unity's "(Clone)" suffix from instantiated names.
-        info.text = "姓名：" + transform.name.ToString().Replace("(Clone)", "")
+        info.text = "姓名：" + transform.name.Replace("(Clone)", "")
                     + "\n攻击："
                     + AllATK(-1).ToString()
                     + "\n攻速："

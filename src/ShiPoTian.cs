@@ -86,7 +86,7 @@ public class ShiPoTian : Role
     protected override void ATKOfSkill()
     {
         base.ATKOfSkill();
-        MasterHealth health = Target.GetComponent<MasterHealth>();
+        MasterHealth health;
         if (Level >= 3)
         {
 
@@ -96,7 +96,7 @@ public class ShiPoTian : Role
                 // The wave spawns 1 unit above the hero, rotated like the first child, so it
                 // travels the way the hero faces.
                 GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/金乌刀法Skill"), transform.position + new Vector3(0, 1f, 0), Quaternion.Euler(transform.GetChild(0).eulerAngles));
-                skill.GetComponent<Skill>().Atk = (int)(AllATK(0) * 2);
+                skill.GetComponent<Skill>().Atk = AllATK(0) * 2;
                 skill.GetComponent<Skill>().Role = this;
             }
         }
@@ -111,7 +111,7 @@ public class ShiPoTian : Role
                     if (GM.Masters[i] != null && Vector3.Distance(Target.transform.position, GM.Masters[i].transform.position) <= 2f && GM.Masters[i] != Target)
                     {
                         health = GM.Masters[i].GetComponent<MasterHealth>();
-                        health.SetHP(this, (int)(AllATK(0) * 1), false);
+                        health.SetHP(this, AllATK(0), false);
                     }
                 }
             }

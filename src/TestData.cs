@@ -54,8 +54,7 @@ public class TestData : MonoBehaviour
         {
             return;
         }
-        StreamReader sr = null;
-        sr = File.OpenText(path);
+        StreamReader sr = File.OpenText(path);
         string data = null;
         while ((data = sr.ReadLine()) != null)
         {

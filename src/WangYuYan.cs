@@ -83,8 +83,6 @@ public class WangYuYan : Role
     protected override void ATKOfSkill()
     {
         base.ATKOfSkill();
-        MasterHealth master = Target.GetComponent<MasterHealth>();
-        
     }
     protected override void AutoOfSkill()
     {
@@ -101,7 +99,7 @@ public class WangYuYan : Role
                 Role role = GM.Role[a].GetComponent<Role>();
                 if(!role.IsHaveState("指点") && GM.Role[a].name !=transform.name)
                 {
-                    GameObject bullet = Instantiate(Resources.Load<GameObject>("Skill/指点Skill"), role.transform.position, Quaternion.identity);
+                    Instantiate(Resources.Load<GameObject>("Skill/指点Skill"), role.transform.position, Quaternion.identity);
                 }
                 else
                 {

@@ -96,7 +96,7 @@ public class XiaoLongNv : Role
         // 50% chance of a second full-attack hit at star 5.
         if (Level >= 5 && Random.Range(0, 4) < 2)
         {
-            master.SetHP(this, (int)(AllATK(0) * 1));
+            master.SetHP(this, AllATK(0));
         }
     }
     protected override void AutoOfSkill()

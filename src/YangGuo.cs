@@ -155,7 +155,7 @@ public class YangGuo : Role
                 LookAtTarget();
                 // The prefab path is built from the object name without "(Clone)". An instance
                 // named "YangGuo(Clone)" loads "Skill/YangGuoSkill".
-                GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.ToString().Replace("(Clone)", "") + "Skill"), Target.transform.position, Quaternion.Euler(transform.GetChild(0).eulerAngles));
+                GameObject skill = Instantiate(Resources.Load<GameObject>("Skill/" + transform.name.Replace("(Clone)", "") + "Skill"), Target.transform.position, Quaternion.Euler(transform.GetChild(0).eulerAngles));
                 skill.GetComponent<Skill>().Atk = AllATK(1) * 3;
                 skill.GetComponent<Skill>().Role = this;
             }

@@ -57,7 +57,7 @@ public class ZhangSanFeng : Role
         {
             info.text += "\n<color=#C6C6C6>倚天二张：真武七截阵内每个参与的英雄增加50%攻速。</color>(和张无忌同时出场解锁)";
         }
-        RectTransform rect = info.GetComponent<RectTransform>() as RectTransform;
+        RectTransform rect = info.GetComponent<RectTransform>();
         // Height grows with text length, at about 18 characters per 30-pixel line plus 4 lines of
         // padding. For example, 180 characters gives (10 + 4) * 30 = 420.
         rect.sizeDelta = new Vector2(rect.sizeDelta.x, (info.text.Length / 18 + 4) * 30);

@@ -158,11 +158,11 @@ public class ZhangWuJi : Role
                         GM.Masters[i].transform.position -= Target.transform.forward.normalized * 1;
                         if (GM.Masters[i] == Target)
                         {
-                            GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, (int)(AllATK(0) * 3));
+                            GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, AllATK(0) * 3);
                         }
                         else
                         {
-                            GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, (int)(AllATK(0) * 4));
+                            GM.Masters[i].GetComponent<MasterHealth>().SetHP(this, AllATK(0) * 4);
                         }
                     }
                 }

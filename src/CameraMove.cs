@@ -38,20 +38,20 @@ public class CameraMove : MonoBehaviour
         }
         if (Input.GetMouseButton(0)&&ison)
         {
-            float xMovevale = Input.GetAxis("Mouse X") * xSensitivity;
-            float yMovevale = Input.GetAxis("Mouse Y") * ySensitivity;
+            float xMoveValue = Input.GetAxis("Mouse X") * xSensitivity;
+            float yMoveValue = Input.GetAxis("Mouse Y") * ySensitivity;
             // Blocks movement further outward once the edge is reached. The position can overshoot
             // 4 by one frame's movement.
-            if ((xMovevale < 0 && transform.position.x >= 4)||(xMovevale > 0 && transform.position.x <= -4))
+            if ((xMoveValue < 0 && transform.position.x >= 4)||(xMoveValue > 0 && transform.position.x <= -4))
             {
-                xMovevale = 0;
+                xMoveValue = 0;
             }
-            if ((yMovevale < 0 && transform.position.z >= 4)||(yMovevale > 0 && transform.position.z <= -4))
+            if ((yMoveValue < 0 && transform.position.z >= 4)||(yMoveValue > 0 && transform.position.z <= -4))
             {
-                yMovevale = 0;
+                yMoveValue = 0;
             }
             // Negated so the scene appears to follow the drag.
-            transform.position+=new Vector3(-xMovevale,0,-yMovevale);
+            transform.position+=new Vector3(-xMoveValue,0,-yMoveValue);
         }
     }
 }

@@ -97,9 +97,10 @@ public class DrawCard : MonoBehaviour
     }
 
     /// <summary>
-    /// a, b and c must sum to 100. Otherwise a high roll changes no branch and name stays empty.
+    /// ssrPercent, srPercent and nPercent must sum to 100. Otherwise a high roll changes no branch
+    /// and name stays empty.
     /// </summary>
-    private void ShowRoleIcon(int Cardindex,int a,int b,int c)
+    private void ShowRoleIcon(int Cardindex,int ssrPercent,int srPercent,int nPercent)
     {
         GameObject obj = _RoleIConLevel1[Cardindex];
         CardInfo info = obj.GetComponent<CardInfo>();
@@ -108,8 +109,8 @@ public class DrawCard : MonoBehaviour
         int ran = Random.Range(1, 101);
         string name = "";
         info.DisableLight();
-        // With a = 0 this branch never runs, so the 普通 draw never yields this list.
-        if (ran <= a)
+        // With ssrPercent = 0 this branch never runs, so the 普通 draw never yields this list.
+        if (ran <= ssrPercent)
         {
             int ranname = Random.Range(0,SSRRoleName.Length);
 
@@ -131,7 +132,7 @@ public class DrawCard : MonoBehaviour
             obj.SetActive(true);
             name = SSRRoleName[ranname];
         }
-        else if (ran <= a + b)
+        else if (ran <= ssrPercent + srPercent)
         {
             int ranname = Random.Range(0, SRRoleName.Length);
             t2d = Resources.Load<Texture2D>("Icon/" + SRRoleName[ranname]);
@@ -147,7 +148,7 @@ public class DrawCard : MonoBehaviour
             obj.SetActive(true);
             name = SRRoleName[ranname];
         }
-        else if(ran <= a +b + c)
+        else if(ran <= ssrPercent +srPercent + nPercent)
         {
             int ranname = Random.Range(0, NRoleName.Length);
             t2d = Resources.Load<Texture2D>("Icon/"+ NRoleName[ranname]);

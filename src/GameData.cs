@@ -91,7 +91,7 @@ public static class GameData
         int index = 0;
         string key = "";
         string value = "";
-        bool temA = false;
+        bool inBracket = false;
 
         // readStr stays null if the file has no non-empty line, and the Length access then throws.
         while (index < readStr.Length)
@@ -99,9 +99,9 @@ public static class GameData
             if (readStr[index] == '[')
             {
 
-                temA = true;
+                inBracket = true;
             }
-            if (temA)
+            if (inBracket)
             {
                 if (readStr[index] != '[' && readStr[index] != ',' && readStr[index] != ']')
                 {
@@ -140,7 +140,7 @@ public static class GameData
                         {
                             Dic[key] = value;
                         }
-                        temA = false;
+                        inBracket = false;
                     }
                 }
             }

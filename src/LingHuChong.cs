@@ -105,15 +105,15 @@ public class LingHuChong : Role
         if (Level>=3 && skillATK < 400)
         {
             ExtraATK -= skillATK;
-            int i =  UnityEngine.Random.Range(0, 4);
-            skillATK += i < 1 ? 2:0;
+            int roll =  UnityEngine.Random.Range(0, 4);
+            skillATK += roll < 1 ? 2:0;
             ExtraATK += skillATK;
         }
         // 25% chance per attack, then one of four effects picked with equal odds.
         if(Level >= 5 && UnityEngine.Random.Range(0, 4)<1)
         {
-            int x = UnityEngine.Random.Range(0, 4);
-            switch (x)
+            int effect = UnityEngine.Random.Range(0, 4);
+            switch (effect)
             {
                 case 0:
                     // Every enemy within 1 unit of the target is hit; the target itself takes 2x

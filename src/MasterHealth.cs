@@ -41,20 +41,20 @@ public class MasterHealth : MonoBehaviour
         {
             return;
         }
-        int temp = 0;
+        int damage;
         if (isReal)
         {
-            temp=ATK;
+            damage=ATK;
         }
         else
         {
             // Armour reduction ATK * (1 - A/(100+A)) with A = armor + AddArmor, truncated toward
             // zero. For example ATK 100 with A 25 gives 100 * (1 - 25/125) = 80.
-            temp =(int)(ATK * (1 - (armor+AddArmor) / (100 + armor+AddArmor)));
+            damage =(int)(ATK * (1 - (armor+AddArmor) / (100 + armor+AddArmor)));
         }
-        CurrentHP -= temp;
+        CurrentHP -= damage;
         // DPS counts the full reduced hit, even the part that overshoots the remaining HP.
-        role.DPS+= temp;
+        role.DPS+= damage;
         if (CurrentHP <= 0)
         {
             CurrentHP = 0;
@@ -68,11 +68,11 @@ public class MasterHealth : MonoBehaviour
             {
                 KillAction();
             }
-            // Random.Range with ints excludes the upper bound, so times is -5..5.
-            int times = UnityEngine.Random.Range(-5, 6);
+            // Random.Range with ints excludes the upper bound, so offset is -5..5.
+            int offset = UnityEngine.Random.Range(-5, 6);
             // ChangeMoney is passed a negated amount here, Money plus a random -5..5 offset. With
             // Money 20 the argument is between -25 and -15.
-            GM.ChangeMoney((-Money-times));
+            GM.ChangeMoney((-Money-offset));
             GM.Masters.Remove(gameObject);
             // Clears the info panel if this enemy is the selected one, since the object is about
             // to go away.

@@ -154,14 +154,14 @@ public class QiaoFeng : Role
                 //转一下头
                 LookAtTarget();
 
-                var a = Instantiate(Resources.Load<GameObject>("Skill/打狗棒法Skill"),
+                var skill = Instantiate(Resources.Load<GameObject>("Skill/打狗棒法Skill"),
                     transform.position, Quaternion.identity);
 
                 // Aims the strike along the facing that LookAtTarget has just set.
-                a.transform.forward = self.forward;
+                skill.transform.forward = self.forward;
 
-                a.GetComponent<Skill>().Atk = AllATK(1) * 3;
-                a.GetComponent<Skill>().Role = this;
+                skill.GetComponent<Skill>().Atk = AllATK(1) * 3;
+                skill.GetComponent<Skill>().Role = this;
             }
         }
 
@@ -198,13 +198,13 @@ public class QiaoFeng : Role
             {
                 //设置偏移量方向
                 float x = UnityEngine.Random.Range(-1.5f, 1.5f);
-                var a = Instantiate(Resources.Load<GameObject>("Skill/降龙十八掌Skill"),
+                var skill = Instantiate(Resources.Load<GameObject>("Skill/降龙十八掌Skill"),
                     pos[i] + self.right.normalized * x, Quaternion.Euler(self.forward));
-                a.transform.forward = forward;
+                skill.transform.forward = forward;
                 // Computed per dragon, so attack changes during the volley affect later dragons.
-                a.GetComponent<Skill>().Atk = (int)(AllATK(1) * 0.5f);
-                a.GetComponent<Skill>().Role = this;
-                a.GetComponent<HighlightableObject>().ConstantOn(Color.yellow);
+                skill.GetComponent<Skill>().Atk = (int)(AllATK(1) * 0.5f);
+                skill.GetComponent<Skill>().Role = this;
+                skill.GetComponent<HighlightableObject>().ConstantOn(Color.yellow);
                 
                 yield return new WaitForSeconds(0.25f);
             }

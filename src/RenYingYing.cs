@@ -113,8 +113,8 @@ public class RenYingYing : Role
 
                 // Range(0, 4) < 1 is a 1 in 4 chance of +2, and the gain stops once skillATK
                 // reaches 400.
-                int rd = Random.Range(0, 4);
-                skillATK += rd < 1 ? 2 : 0;
+                int roll = Random.Range(0, 4);
+                skillATK += roll < 1 ? 2 : 0;
                 ExtraATK += skillATK;
             }
 
@@ -180,11 +180,11 @@ public class RenYingYing : Role
                 //转一下头
                 LookAtTarget();
 
-                var a = Instantiate(Resources.Load<GameObject>("Skill/幻陇天魔手Skill"),
+                var skill = Instantiate(Resources.Load<GameObject>("Skill/幻陇天魔手Skill"),
                     Target.transform.position, Quaternion.identity);
                 // Skill damage path (index 1) at 4x, fixed when cast.
-                a.GetComponent<Skill>().Atk = AllATK(1) * 4;
-                a.GetComponent<Skill>().Role = this;
+                skill.GetComponent<Skill>().Atk = AllATK(1) * 4;
+                skill.GetComponent<Skill>().Role = this;
             }
         }
     }

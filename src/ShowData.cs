@@ -25,13 +25,13 @@ public class ShowData : MonoBehaviour
         for (int i = 0; i < AllRoleInfo.allRoleInfo.Length; i++)
         {
             RI = AllRoleInfo.allRoleInfo[i];
-            GameObject frefabInfo = Instantiate(Resources.Load<GameObject>("Info"), _Content);
+            GameObject prefabInfo = Instantiate(Resources.Load<GameObject>("Info"), _Content);
             // Every name needs a matching texture under Resources, or t2d is null and
             // Sprite.Create fails.
             t2d = Resources.Load<Texture2D>("Icon/" + RI.Name);
             sp = Sprite.Create(t2d, new Rect(0, 0, t2d.width, t2d.height), new Vector2(0.5f, 0.5f));
-            frefabInfo.GetComponentInChildren<Image>().sprite = sp;
-            frefabInfo.GetComponentInChildren<Text>().text = RI.Info;
+            prefabInfo.GetComponentInChildren<Image>().sprite = sp;
+            prefabInfo.GetComponentInChildren<Text>().text = RI.Info;
         }
     }
 
@@ -40,11 +40,11 @@ public class ShowData : MonoBehaviour
         for (int i = 0; i < AllEquipInfo.allBoxInfo.Length; i++)
         {
             BI = AllEquipInfo.allBoxInfo[i];
-            GameObject frefabInfo = Instantiate(Resources.Load<GameObject>("EquipInfo"), _Content2);
+            GameObject prefabInfo = Instantiate(Resources.Load<GameObject>("EquipInfo"), _Content2);
             t2d2 = Resources.Load<Texture2D>("Icon/Equip/" + BI.Name);
             sp2 = Sprite.Create(t2d2, new Rect(0, 0, t2d2.width, t2d2.height), new Vector2(0.5f, 0.5f));
-            frefabInfo.GetComponentInChildren<Image>().sprite = sp2;
-            frefabInfo.GetComponentInChildren<Text>().text = BI.Info;
+            prefabInfo.GetComponentInChildren<Image>().sprite = sp2;
+            prefabInfo.GetComponentInChildren<Text>().text = BI.Info;
         }
     }
 }

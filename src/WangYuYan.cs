@@ -95,9 +95,9 @@ public class WangYuYan : Role
                 timerState1 = 0;
                 // Picks a random ally; if it is this hero or already buffed, setting the timer to
                 // 5 retries on the next frame instead of waiting 5 seconds.
-                int a = Random.Range(0, GM.Role.Count);
-                Role role = GM.Role[a].GetComponent<Role>();
-                if(!role.IsHaveState("指点") && GM.Role[a].name !=transform.name)
+                int index = Random.Range(0, GM.Role.Count);
+                Role role = GM.Role[index].GetComponent<Role>();
+                if(!role.IsHaveState("指点") && GM.Role[index].name !=transform.name)
                 {
                     Instantiate(Resources.Load<GameObject>("Skill/指点Skill"), role.transform.position, Quaternion.identity);
                 }

@@ -84,10 +84,10 @@ public class XuZhu : Role
             // The old absorbed amount is taken out of ExtraATK and the new one added back.
             // ExtraATK therefore carries exactly the current skillATK and never a running sum.
             ExtraATK -= skillATK;
-            int r = UnityEngine.Random.Range(0, 4);
+            int roll = UnityEngine.Random.Range(0, 4);
             // Each roll adds 5 with a 1-in-4 chance. The cap is checked before adding, so the
             // total can pass it: 399 becomes 404 and then stops.
-            skillATK += (r < 1 ? 5 : 0);
+            skillATK += (roll < 1 ? 5 : 0);
             if (GM.SelectFetter(names))
             {
                 skillMax = 600;

@@ -211,13 +211,13 @@ public class ZhangWuJi : Role
                 //转一下头
                 LookAtTarget();
 
-                var a = Instantiate(Resources.Load<GameObject>("Skill/太极剑Skill"),
+                var skill = Instantiate(Resources.Load<GameObject>("Skill/太极剑Skill"),
                     Target.transform.position, Quaternion.identity);
 
                 // Damage uses the skill multiplier (AllATK index 1) and is fixed at the moment of
                 // the cast.
-                a.GetComponent<Skill>().Atk = AllATK(1) * 2 + (int)(ms.MaxHP * 0.1f);
-                a.GetComponent<Skill>().Role = this;
+                skill.GetComponent<Skill>().Atk = AllATK(1) * 2 + (int)(ms.MaxHP * 0.1f);
+                skill.GetComponent<Skill>().Role = this;
             }
         }
     }

@@ -108,7 +108,7 @@ public class QiaoFeng : Role
 
         if (GM.SelectFetter(fetter))
         {
-            // Raised to 1.5 while both partners are fielded. Nothing shown lowers it again.
+            // Raised to 1.5 while both partners are fielded. Nothing lowers it again.
             distance5 = 1.5f;
         }
 

@@ -127,7 +127,7 @@ public abstract class Role : MonoBehaviour
     private float timerState = 1f;
 
     /// <summary>
-    /// Every hero must implement this. The heroes shown leave it empty.
+    /// Every hero must implement this. Nothing calls it.
     /// </summary>
     public abstract void Test();
 
